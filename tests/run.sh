@@ -2,7 +2,7 @@
 # Builds src, starts the stand-in LED controller from stubs/ and checks the bytes that each command sends to it.
 set -u
 cd "$(dirname "$0")/.."
-dotnet build src -nologo -v q >/dev/null || exit 1
+build=$(dotnet build src -nologo -v q) || { echo "$build"; exit 1; }
 app=$PWD/src/bin/Debug/net10.0/ConsoleApp1
 tmp=$(mktemp -d)
 mkdir "$tmp/data"
