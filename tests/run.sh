@@ -11,7 +11,6 @@ dir="$tmp/data\\TEMP\\"   # the program's LocalApplicationData + @"\TEMP" + @"\n
 printf %s "$tmp/ttyLED" > "${dir}PortConfig.txt"
 printf 'P1P1#' > "${dir}PrinterEffect.txt"
 printf 'R1R1#' > "${dir}RingEffect.txt"
-: > "$tmp/out"
 stubs/led-device "$tmp/ttyLED" >> "$tmp/out" & device=$!
 for _ in $(seq 50); do [ -e "$tmp/ttyLED" ] && break; sleep 0.1; done
 passed=0 failed=0
