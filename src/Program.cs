@@ -18,7 +18,7 @@ namespace ConsoleApp1
         {
             // The port name comes from PortConfig.txt, and this read sits outside any try, so a
             // missing file ends the program before anything is sent.
-            SerialPort port = new SerialPort(File.ReadAllText(FolderPath + @"\PortConfig.txt"), 9600, Parity.None, 8, StopBits.One);
+            SerialPort port = new SerialPort(File.ReadAllText(FolderPath + @"\PortConfig.txt").Trim(), 9600, Parity.None, 8, StopBits.One);
             // Running with no arguments sends the same off code as "O" and "session_end".
             if (args.Length == 0)
             {

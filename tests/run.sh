@@ -48,6 +48,8 @@ check '' 0 countdown 99
 check '' 0 blink
 rm "${dir}RingEffect.txt"
 check '' 0 R
+printf '%s\n' "$tmp/ttyLED" > "${dir}PortConfig.txt"   # saved with a trailing newline, as most editors do
+check 'O#' 0 O
 rm "${dir}PortConfig.txt"
 check '' '!0' O
 
